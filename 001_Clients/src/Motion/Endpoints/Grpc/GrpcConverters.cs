@@ -1,0 +1,41 @@
+using Clients.Motion.Axes;
+using ClientsShared.Motion.Grpc;
+
+namespace Clients.Motion.Endpoints.Grpc;
+
+public static class GrpcConverters
+{
+    // For now, these should be static and have explicit values
+
+    /// <summary>
+    /// Convert from the Client Axis classes to the gRPC Axis enum.
+    /// </summary>
+    public static int ConvertToGrpcAxis(this Axis axis)
+    {
+        // The numbers must match the AxisChannel values in AxisContainer, or a channel received
+        // back will resolve to a different axis.
+        return axis switch
+        {
+            AxisGantry => 6,
+            AxisTray1 => 2,
+            AxisTray2 => 1,
+            AxisHeight => 5,
+            AxisVolume => 4,
+            _ => throw new NotImplementedException(
+                $"Axis {axis.GetType()} not defined as a gRPC axis")
+        };
+    }
+
+    /// <summary>
+    /// Get the axis status from a gRPC message.
+    /// </summary>
+    public static void SetStatus(this AxisStatus axis, ResponseGetStatus.Types.AxisStatus status)
+    {
+        // Limit switches are not copied here; only position, encoder and the two state flags come
+        // from this message, and freshness is not counted.
+        axis.CurrentPosition = status.CurrentPosition;
+        axis.EncoderPosition = status.EncoderPosition;
+        axis.IsDone = status.IsDone;
+        axis.IsEnabled = status.IsEnabled;
+    }
+}
