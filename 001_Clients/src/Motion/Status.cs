@@ -31,32 +31,32 @@ namespace Clients.Motion
 
             Gantry.LimitSwitches = new List<AxisLimitSwitch>
             {
-                new AxisLimitSwitch{ LimitName="Gantry limit",LimitBit=MotionBits.GantryPosLimit,Polarity=DefaultPolarity.NormallyOn },
+                new AxisLimitSwitch{ LimitName="Gantry limit",LimitBit=MotionBits.GantryLimit,Polarity=DefaultPolarity.NormallyOn },
             };
             // Height also watches the volume limit, and Volume the height limit, so each axis sees
             // the other's switch.
             Height.LimitSwitches = new List<AxisLimitSwitch>
             {
-                new AxisLimitSwitch{ LimitName="Height limit", LimitBit = MotionBits.HeightMaxLimit ,Polarity= DefaultPolarity.NormallyOff },
-                new AxisLimitSwitch{ LimitName="Volume limit", LimitBit = MotionBits.VolumeMaxLimit, Polarity=DefaultPolarity.NormallyOff }, // For volume idle move.
+                new AxisLimitSwitch{ LimitName="Height limit", LimitBit = MotionBits.HeightLimit ,Polarity= DefaultPolarity.NormallyOff },
+                new AxisLimitSwitch{ LimitName="Volume limit", LimitBit = MotionBits.VolumeLimit, Polarity=DefaultPolarity.NormallyOff }, // For volume idle move.
             };
             Volume.LimitSwitches = new List<AxisLimitSwitch>
             {
-                new AxisLimitSwitch{ LimitName="Volume limit", LimitBit = MotionBits.VolumeMaxLimit, Polarity=DefaultPolarity.NormallyOff },
-                new AxisLimitSwitch{ LimitName="Height limit", LimitBit = MotionBits.HeightMaxLimit ,Polarity= DefaultPolarity.NormallyOff }, // For volume safe move.
+                new AxisLimitSwitch{ LimitName="Volume limit", LimitBit = MotionBits.VolumeLimit, Polarity=DefaultPolarity.NormallyOff },
+                new AxisLimitSwitch{ LimitName="Height limit", LimitBit = MotionBits.HeightLimit ,Polarity= DefaultPolarity.NormallyOff }, // For volume safe move.
             };
-            // Tray min/max names are deliberately paired with the Pos/Neg bits swapped.
+            // Tray min/max names are deliberately paired with the Max/Min bits swapped.
             Tray1.LimitSwitches = new List<AxisLimitSwitch>
             {
                 // Tray 1 and 2 are flipped because we use negative distance instead of positive.
-                new AxisLimitSwitch{ LimitName="Tray 1 min limit", LimitBit=MotionBits.Tray1PosLimit, Polarity = DefaultPolarity.NormallyOff },
-                new AxisLimitSwitch{ LimitName="Tray 1 max limit", LimitBit=MotionBits.Tray1NegLimit, Polarity = DefaultPolarity.NormallyOff },
+                new AxisLimitSwitch{ LimitName="Tray 1 min limit", LimitBit=MotionBits.Tray1LimitMax, Polarity = DefaultPolarity.NormallyOff },
+                new AxisLimitSwitch{ LimitName="Tray 1 max limit", LimitBit=MotionBits.Tray1LimitMin, Polarity = DefaultPolarity.NormallyOff },
             };
             // Same swapped pairing as Tray1.
             Tray2.LimitSwitches = new List<AxisLimitSwitch>
             {
-                new AxisLimitSwitch{ LimitName="Tray 2 min limit", LimitBit=MotionBits.Tray2PosLimit, Polarity = DefaultPolarity.NormallyOff },
-                new AxisLimitSwitch{ LimitName="Tray 2 max limit", LimitBit=MotionBits.Tray2NegLimit, Polarity = DefaultPolarity.NormallyOff },
+                new AxisLimitSwitch{ LimitName="Tray 2 min limit", LimitBit=MotionBits.Tray2LimitMax, Polarity = DefaultPolarity.NormallyOff },
+                new AxisLimitSwitch{ LimitName="Tray 2 max limit", LimitBit=MotionBits.Tray2LimitMin, Polarity = DefaultPolarity.NormallyOff },
             };
         }
 

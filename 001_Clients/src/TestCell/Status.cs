@@ -18,6 +18,7 @@ namespace Clients.TestCell
             this.CurrentOperation = status.CurrentOperation;
             this.SensorBottom = status.SensorBottom;
             this.SensorTop = status.SensorTop;
+            this.SensorType = status.SensorType;
             this.Temperature = status.Temperature;
             this.Test = status.Test;
             this.Pid = status.Pid;

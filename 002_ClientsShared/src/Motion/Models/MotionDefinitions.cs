@@ -20,8 +20,9 @@ namespace ClientsShared.Motion.Models
     {
         /// <summary>
         /// Each number is a fixed hardware bit index. The gaps are kept as UnusedN so that no later
-        /// index shifts.
+        /// index shifts. InvalidBit is no bit at all, the default for a limit switch not yet set.
         /// </summary>
+        InvalidBit = -1,
         Unused0 = 0,
         Unused1 = 1,
         Unused2 = 2,

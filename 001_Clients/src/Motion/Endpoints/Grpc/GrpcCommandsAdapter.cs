@@ -4,6 +4,7 @@ using Clients.Motion.Axes;
 using ClientsShared.Motion.Grpc;
 using ClientsShared.Motion.Models;
 using GrpcMotion = ClientsShared.Motion.Grpc.Motion;
+using StopImmediateMode = ClientsShared.Motion.Models.StopImmediateMode;
 using Grpc.Core;
 
 namespace Clients.Motion.Endpoints.Grpc

@@ -35,7 +35,8 @@ namespace ClientsShared.TestCell.Models.Status
         /// Empty is 5, after Failed. Add new states at the end so existing numbers keep their
         /// meaning.
         /// </summary>
-        Empty
+        Empty,
+        Dropping
     }
 
     /// <summary>
