@@ -105,7 +105,8 @@ namespace Clients.TestCell.Endpoints.Simulator
         }
 
         /// <summary>
-        /// Returns the stored model itself, so callers modifying it change the simulator's gains.
+        /// Returns a copy of the stored gains, as PidGainsModel is a struct; only SetPidGains
+        /// changes the simulator's gains.
         /// </summary>
         public bool GetPidGains(int whichPid, out PidGainsModel pidGains)
         {
@@ -124,8 +125,8 @@ namespace Clients.TestCell.Endpoints.Simulator
         }
 
         /// <summary>
-        /// These getters hand out shared instances; later Set calls are visible through earlier
-        /// returned references.
+        /// These getters hand out copies of the stored structs; later Set calls do not change a
+        /// value returned earlier.
         /// </summary>
         public bool GetSensorDrive(out SensorDrivesModel sensorDrives)
         {
@@ -205,6 +206,7 @@ namespace Clients.TestCell.Endpoints.Simulator
             pidGains.Ki = i;
             pidGains.Kd = d;
             pidGains.DAvg = avg;
+            pidGainsList[pidGainsList.FindIndex(x => x.WhichPID == whichPid)] = pidGains;
             return true;
         }
 
