@@ -111,6 +111,7 @@ public static class GrpcConverters
             Tray1              = grpcStatus.Tray1.FromGrpc(),
             Tray2              = grpcStatus.Tray2.FromGrpc(),
             Height             = grpcStatus.Height.FromGrpc(),
+            StopImmediateState = grpcStatus.StopImmediateState.FromGrpc(),
         };
     }
 
@@ -216,6 +217,7 @@ public static class GrpcConverters
             Tray1              = status.Tray1.ToGrpc(),
             Tray2              = status.Tray2.ToGrpc(),
             Height             = status.Height.ToGrpc(),
+            StopImmediateState = status.StopImmediateState.ToGrpc(),
         };
     }
 
