@@ -142,6 +142,11 @@ public class TestCellControllerService : TestCell.TestCellBase
         this.status.CurrentOperation = TestState.Started;
         Task.Delay(DropDelayMs).ContinueWith(_ =>
         {
+            if (this.status.CurrentOperation != TestState.Started)
+            {
+                return; // aborted
+            }
+
             var test = this.status.Test;
             test.DropNumber++;
             this.status.Test = test;
