@@ -67,6 +67,7 @@ public class MotionTests
         var incoming = new Status();
         incoming.IOBits[(int)MotionBits.Tray1LimitMax].IsEnabled = true;
         incoming.IOBits[(int)MotionBits.HeightLimit].IsEnabled = true;
+        incoming.IOBits[(int)MotionBits.HeightLimit].Direction = DirectionBit.Output;
         incoming.Gantry.CurrentPosition = 7;
 
         status.Update(incoming);
@@ -78,6 +79,8 @@ public class MotionTests
         Assert.Equal(new[] { true, false }, status.Height.LimitSwitches.Select(limit => limit.GetIsTriggered()));
         Assert.Equal(new[] { false, true }, status.Volume.LimitSwitches.Select(limit => limit.GetIsTriggered()));
         Assert.Equal(7, status.Gantry.CurrentPosition);
+        Assert.True(status.IOBits[(int)MotionBits.HeightLimit].IsEnabled);
+        Assert.Equal(DirectionBit.Output, status.IOBits[(int)MotionBits.HeightLimit].Direction);
         Assert.True(status.IsFresh);
         Assert.False(status.Gantry.IsFresh);
         status.Update(incoming);

@@ -32,6 +32,7 @@ public class TestCellGrpcTests
         Assert.True(send.SetSensorGain(23, 24));
         Assert.True(send.SetSensorTripPoint(25, 26, 27, 28));
         Assert.True(send.SetPidGains(1, 3, 4, 5, 6));
+        Assert.False(send.SetPidGains(7, 3, 4, 5, 6));
         Assert.True(send.GetTemperatureOffset(out var offset));
         Assert.True(send.GetTemperatureStability(out var stability, out var band));
         Assert.True(send.GetTubeConstants(out var tube));

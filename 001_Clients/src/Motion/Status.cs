@@ -82,7 +82,8 @@ namespace Clients.Motion
         public AxisStatus Volume { get; set; }
 
         /// <summary>
-        /// Copies state from a newer snapshot into this one, keeping this instance's axis objects.
+        /// Copies state from a newer snapshot into this one, keeping this instance's axis and bit
+        /// objects.
         /// </summary>
         public void Update(Status status)
         {
@@ -99,6 +100,12 @@ namespace Clients.Motion
             Height.Update(status.Height);
             Tray1.Update(status.Tray1);
             Tray2.Update(status.Tray2);
+
+            for (var i = 0; i < IOBits.Count; i++)
+            {
+                IOBits[i].IsEnabled = status.IOBits[i].IsEnabled;
+                IOBits[i].Direction = status.IOBits[i].Direction;
+            }
 
             IsCoffLoaded = status.IsCoffLoaded;
             StopImmediateState = status.StopImmediateState;

@@ -298,8 +298,8 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
 
         Log.Debug($"Sending {nameof(this.client.SetOptionLogStatus)} with {nameof(parameters.Choice)}={parameters.Choice}");
 
-        // Success here depends only on the type of the reply.
-        if (this.ExecuteCommand(() => this.client.SetOptionLogStatus(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.client.SetOptionLogStatus)) is ResponseTestCellController)
+        // A reply whose IsSuccess is false counts as failure, as does anything else.
+        if (this.ExecuteCommand(() => this.client.SetOptionLogStatus(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.client.SetOptionLogStatus)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }
@@ -319,7 +319,7 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             Davg = avg,
     };
 
-        if (this.ExecuteCommand(() => this.client.SetPidGains(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetPidGains)) is ResponseTestCellController)
+        if (this.ExecuteCommand(() => this.client.SetPidGains(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetPidGains)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }
@@ -336,7 +336,7 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             TopCurrent = (uint)topCurrent,
         };
 
-        if (this.ExecuteCommand(() => this.client.SetSensorDrive(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetSensorDrive)) is ResponseTestCellController)
+        if (this.ExecuteCommand(() => this.client.SetSensorDrive(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetSensorDrive)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }
@@ -353,7 +353,7 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             TopResistance = (uint)topResistance,
         };
 
-        if (this.ExecuteCommand(() => this.client.SetSensorGain(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetSensorGain)) is ResponseTestCellController)
+        if (this.ExecuteCommand(() => this.client.SetSensorGain(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetSensorGain)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }
@@ -372,7 +372,7 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             TopUncoveredVoltage = (uint)topUncoveredVoltage,
         };
 
-        if (this.ExecuteCommand(() => this.client.SetSensorTripPoint(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetSensorTripPoint)) is ResponseTestCellController)
+        if (this.ExecuteCommand(() => this.client.SetSensorTripPoint(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetSensorTripPoint)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }
@@ -388,7 +388,7 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             Temperature = temperature,
         };
 
-        if (this.ExecuteCommand(() => this.client.SetTemperature(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetTemperature)) is ResponseTestCellController)
+        if (this.ExecuteCommand(() => this.client.SetTemperature(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetTemperature)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }
@@ -404,7 +404,7 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             ReferenceThermometerTemp = referenceThermometerTemp,
         };
 
-        if (this.ExecuteCommand(() => this.client.SetTemperatureCalibration(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetTemperatureCalibration)) is ResponseTestCellController)
+        if (this.ExecuteCommand(() => this.client.SetTemperatureCalibration(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetTemperatureCalibration)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }
@@ -421,7 +421,7 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             TemperatureBand = stabilityBand,
         };
 
-        if (this.ExecuteCommand(() => this.client.SetTemperatureStability(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetTemperatureStability)) is ResponseTestCellController)
+        if (this.ExecuteCommand(() => this.client.SetTemperatureStability(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetTemperatureStability)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }
@@ -438,7 +438,7 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             E = e,
         };
 
-        if (this.ExecuteCommand(() => this.client.SetTubeCalibration(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetTubeCalibration)) is ResponseTestCellController)
+        if (this.ExecuteCommand(() => this.client.SetTubeCalibration(parameters, deadline: this.GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(this.SetTubeCalibration)) is ResponseTestCellController response && response.IsSuccess)
         {
             return true;
         }

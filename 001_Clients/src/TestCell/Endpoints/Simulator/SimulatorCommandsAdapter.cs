@@ -75,8 +75,8 @@ namespace Clients.TestCell.Endpoints.Simulator
                 DAvg = 16
             });
 
-            // One-shot timer ends a simulated drop. The interval is read here, so changing
-            // SampleDropDelayMs later does not alter the timer.
+            // One-shot timer ends a simulated drop. StartDrop reads SampleDropDelayMs into the
+            // interval, so a delay set after construction applies to the next drop.
             this.timer = new Timer
             {
                 Interval = SampleDropDelayMs,
@@ -284,6 +284,12 @@ namespace Clients.TestCell.Endpoints.Simulator
             // first.
             if (SampleDropDelayMs != 0)
             {
+                // Setting the interval restarts a running timer, so only an idle one takes it.
+                if (!this.timer.Enabled)
+                {
+                    this.timer.Interval = SampleDropDelayMs;
+                }
+
                 this.timer.Start();
             }
             else
