@@ -22,12 +22,12 @@ public class IOBit
     /// </summary>
     public void PopulateUsing(int statusBitStates, int statusBitDirection)
     {
-        this.IsEnabled = this.IsBitSet(statusBitStates, (Int32)this.Number);
+        this.IsEnabled = this.IsBitSet(statusBitStates, (int)this.Number);
         // A set direction bit means Output; a clear one means Input.
-        this.Direction = this.IsBitSet(statusBitDirection, (Int32)this.Number) ? DirectionBit.Output : DirectionBit.Input;
+        this.Direction = this.IsBitSet(statusBitDirection, (int)this.Number) ? DirectionBit.Output : DirectionBit.Input;
     }
 
-    private Boolean IsBitSet(int number, int bitPosition)
+    private bool IsBitSet(int number, int bitPosition)
     {
         return (number & (1 << bitPosition)) != 0;
     }

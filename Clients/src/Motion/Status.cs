@@ -17,7 +17,7 @@ namespace Clients.Motion
             IOBits = new List<IOBit>();
             // Index i doubles as the MotionBits value, so IOBits[i] is the bit cast from i; keep
             // the list in this order and length.
-            for (var i = 0; i < 64; i++)
+            for (var i = 0; i < IOBit.MaxKMotionIO; i++)
             {
                 var b = new IOBit((MotionBits)i);
                 IOBits.Add(b);

@@ -7,7 +7,7 @@ namespace ClientsShared.Models
 	{
 		public string SampleName { get; set; } = "";
 
-		public double KnownKV { get; set; } = 1.0f;
+		public double KnownKV { get; set; } = 1.0;
 
 		public int Position { get; set; } = 1;
 

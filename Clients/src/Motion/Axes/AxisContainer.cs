@@ -22,7 +22,7 @@ public class AxisContainer
     }
 
     /// <summary>
-    /// Values must stay equal to those in GrpcConverters.ConvertToGrpcAxis.
+    /// The axis numbers on the wire; GrpcConverters.ConvertToGrpcAxis sends these.
     /// </summary>
     public enum AxisChannel
     {

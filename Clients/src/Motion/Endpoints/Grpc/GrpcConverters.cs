@@ -12,15 +12,15 @@ public static class GrpcConverters
     /// </summary>
     public static int ConvertToGrpcAxis(this Axis axis)
     {
-        // The numbers must match the AxisChannel values in AxisContainer, or a channel received
-        // back will resolve to a different axis.
+        // The numbers are the AxisChannel values, so a channel received back resolves to the
+        // same axis.
         return axis switch
         {
-            AxisGantry => 6,
-            AxisTray1 => 2,
-            AxisTray2 => 1,
-            AxisHeight => 5,
-            AxisVolume => 4,
+            AxisGantry => (int)AxisContainer.AxisChannel.Gantry,
+            AxisTray1 => (int)AxisContainer.AxisChannel.Tray1,
+            AxisTray2 => (int)AxisContainer.AxisChannel.Tray2,
+            AxisHeight => (int)AxisContainer.AxisChannel.Height,
+            AxisVolume => (int)AxisContainer.AxisChannel.Volume,
             _ => throw new NotImplementedException(
                 $"Axis {axis.GetType()} not defined as a gRPC axis")
         };

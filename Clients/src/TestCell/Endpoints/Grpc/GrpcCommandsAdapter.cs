@@ -134,8 +134,8 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
         Log.Debug($"{nameof(this.GetSensorDrive)}: Received {nameof(response.BottomCurrent)}={response.BottomCurrent}, {nameof(response.TopCurrent)}={response.TopCurrent}");
         sensorDrives = new SensorDrivesModel
         {
-            BottomCurrent = (Int32)response.BottomCurrent,
-            TopCurrent = (Int32)response.TopCurrent,
+            BottomCurrent = (int)response.BottomCurrent,
+            TopCurrent = (int)response.TopCurrent,
         };
         return true;
     }
@@ -153,8 +153,8 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
         Log.Debug($"{nameof(this.GetSensorGain)}: Received {nameof(response.BottomResistance)}={response.BottomResistance}, {nameof(response.TopResistance)}={response.TopResistance}");
         sensorGains = new SensorGainsModel
         {
-            BottomResistance = (Int32)response.BottomResistance,
-            TopResistance = (Int32)response.TopResistance,
+            BottomResistance = (int)response.BottomResistance,
+            TopResistance = (int)response.TopResistance,
         };
         return true;
     }
@@ -172,10 +172,10 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
         Log.Debug($"{nameof(this.GetSensorTripPoint)}: Received {nameof(response.BottomCoveredVoltage)}={response.BottomCoveredVoltage}, {nameof(response.BottomUncoveredVoltage)}={response.BottomUncoveredVoltage}, {nameof(response.TopCoveredVoltage)}={response.TopCoveredVoltage}, {nameof(response.TopUncoveredVoltage)}={response.TopUncoveredVoltage}");
         sensorTripPoints = new SensorTripPointsModel
         {
-            BottomCoveredVoltage = (Int32)response.BottomCoveredVoltage,
-            BottomUncoveredVoltage = (Int32)response.BottomUncoveredVoltage,
-            TopCoveredVoltage = (Int32)response.TopCoveredVoltage,
-            TopUncoveredVoltage = (Int32)response.TopUncoveredVoltage,
+            BottomCoveredVoltage = (int)response.BottomCoveredVoltage,
+            BottomUncoveredVoltage = (int)response.BottomUncoveredVoltage,
+            TopCoveredVoltage = (int)response.TopCoveredVoltage,
+            TopUncoveredVoltage = (int)response.TopUncoveredVoltage,
         };
         return true;
     }
