@@ -13,12 +13,12 @@ namespace ClientsShared
         /// </summary>
         public static bool AlmostEquals(this double a, double b, double epsilon = DOUBLE_EPSILON)
         {
-            return a == b ? true : Math.Abs(a - b) < epsilon;
+            return a == b || Math.Abs(a - b) < epsilon;
         }
 
         public static bool AlmostEquals(this float a, float b, float epsilon = FLOAT_EPSILON)
         {
-            return a == b ? true : Math.Abs(a - b) < epsilon;
+            return a == b || Math.Abs(a - b) < epsilon;
         }
     }
 }

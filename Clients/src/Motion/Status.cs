@@ -19,8 +19,7 @@ namespace Clients.Motion
             // the list in this order and length.
             for (var i = 0; i < IOBit.MaxKMotionIO; i++)
             {
-                var b = new IOBit((MotionBits)i);
-                IOBits.Add(b);
+                IOBits.Add(new IOBit((MotionBits)i));
             }
             // Axes state
             Gantry = new AxisStatus();

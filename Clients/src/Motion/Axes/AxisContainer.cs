@@ -84,7 +84,7 @@ public class AxisContainer
 
     private Axis GetAxis(AxisChannel axisChannel)
     {
-        Axis result = axisChannel switch
+        return axisChannel switch
         {
             AxisChannel.Gantry => Gantry,
             AxisChannel.Tray1 => Tray1,
@@ -94,6 +94,5 @@ public class AxisContainer
             _ => throw new NotImplementedException(
                 $"Requested axis channel '{axisChannel}' not defined as an Axis."),
         };
-        return result;
     }
 }

@@ -36,7 +36,7 @@ namespace Clients.Motion.Endpoints.Simulator
         /// </summary>
         public bool GetStatus(out Status status)
         {
-            status = new Clients.Motion.Status();
+            status = new Status();
             return true;
         }
 
