@@ -37,9 +37,9 @@ public class MotionClient : Client
 
         Log.Info("Connecting to MotionController...");
 
-        var c = new ControllerConnector("MotionController", () => this.Send.ConnectionAttempt());
+        var connector = new ControllerConnector("MotionController", () => this.Send.ConnectionAttempt());
         // If polling fails, IsConnectedToController and the error state are left as they were.
-        if (c.PollForValidConnection())
+        if (connector.PollForValidConnection())
         {
             Log.Info("Successfully connected to MotionController.");
             this.IsConnectedToController = true;

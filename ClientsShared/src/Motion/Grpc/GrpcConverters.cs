@@ -29,9 +29,9 @@ public static class GrpcConverters
             default:
                 // The message names both enums and the raw value, e.g. "Grpc Direction '7' not
                 // mapped to DirectionMotor type."
-                var ex = $"Grpc {nameof(Direction)} '{direction}' not mapped to " +
-                         $"{nameof(DirectionMotor)} type.";
-                throw new NotImplementedException(ex);
+                var message = $"Grpc {nameof(Direction)} '{direction}' not mapped to " +
+                              $"{nameof(DirectionMotor)} type.";
+                throw new NotImplementedException(message);
         }
 
         return castAs;
@@ -52,9 +52,9 @@ public static class GrpcConverters
                 castAs = DirectionBit.Output;
                 break;
             default:
-                var ex = $"{nameof(ParamsSetBitType)} {nameof(ParamsSetBitType.Types.Direction)} '{direction}' not mapped to " +
-                         $"{nameof(DirectionBit)} type.";
-                throw new NotImplementedException(ex);
+                var message = $"{nameof(ParamsSetBitType)} {nameof(ParamsSetBitType.Types.Direction)} '{direction}' not mapped to " +
+                              $"{nameof(DirectionBit)} type.";
+                throw new NotImplementedException(message);
         }
 
         return castAs;
@@ -79,9 +79,9 @@ public static class GrpcConverters
                 castAs = Models.StopImmediateMode.ClearFeedHold;
                 break;
             default:
-                var ex = $"Grpc {nameof(Grpc.StopImmediateMode)} '{mode}' not mapped to " +
-                         $"{nameof(Models.StopImmediateMode)} type.";
-                throw new NotImplementedException(ex);
+                var message = $"Grpc {nameof(Grpc.StopImmediateMode)} '{mode}' not mapped to " +
+                              $"{nameof(Models.StopImmediateMode)} type.";
+                throw new NotImplementedException(message);
         }
 
         return castAs;
@@ -161,9 +161,9 @@ public static class GrpcConverters
                 castAs = ParamsSetBitType.Types.Direction.Output;
                 break;
             default:
-                var ex = $"Models {nameof(DirectionBit)} '{direction}' not mapped to " +
-                         $"{nameof(Direction)} type.";
-                throw new NotImplementedException(ex);
+                var message = $"Models {nameof(DirectionBit)} '{direction}' not mapped to " +
+                              $"{nameof(Direction)} type.";
+                throw new NotImplementedException(message);
         }
 
         return castAs;
@@ -187,9 +187,9 @@ public static class GrpcConverters
                 castAs = Grpc.StopImmediateMode.ClearFeedHold;
                 break;
             default:
-                var ex = $"Models {nameof(Models.StopImmediateMode)} '{mode}' not mapped to " +
-                         $"{nameof(Grpc.StopImmediateMode)} type.";
-                throw new NotImplementedException(ex);
+                var message = $"Models {nameof(Models.StopImmediateMode)} '{mode}' not mapped to " +
+                              $"{nameof(Grpc.StopImmediateMode)} type.";
+                throw new NotImplementedException(message);
         }
 
         return castAs;

@@ -35,10 +35,10 @@ namespace Clients.Motion.Endpoints.Grpc
             Log.Debug("Sending connection command");
             try
             {
-                ParamsGetStatus o = new ParamsGetStatus();
+                ParamsGetStatus request = new ParamsGetStatus();
                 // The deadline is computed when this line runs, so each attempt gets a full two
                 // seconds.
-                var response =  client.GetStatus(o, deadline: GenerateDeadline(DefaultSecondsUntilCommandTimeout));
+                var response =  client.GetStatus(request, deadline: GenerateDeadline(DefaultSecondsUntilCommandTimeout));
                 return response != null;
             }
             catch (Exception e)
@@ -75,24 +75,24 @@ namespace Clients.Motion.Endpoints.Grpc
         {
             Log.Debug("Sending 'GetKMotionVersion'");
             ParamsGetVersion request = new ParamsGetVersion();
-            var r = ExecuteCommand(() => client.GetKMotionVersion(request, deadline: GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(GetKMotionVersion));
+            var result = ExecuteCommand(() => client.GetKMotionVersion(request, deadline: GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(GetKMotionVersion));
 
             // Set before the check so every failure path, including a malformed reply, leaves
             // "Error" rather than an unassigned value.
             version = "Error";
-            if (r is ResponseGetVersion response && response.Response.IsSuccess)
+            if (result is ResponseGetVersion response && response.Response.IsSuccess)
             {
                 // Split() with no arguments splits on any whitespace. Only the second token is
                 // kept, and it must contain a '.' to count as a version. For example, "Name 1.2
                 // extra" yields "1.2". A reply with a single token, or a second token without a
                 // dot, returns false and leaves version as "Error".
-                string[] sp = response.Version.Split();
-                if (sp.Length < 2 || !sp[1].Contains('.'))
+                string[] tokens = response.Version.Split();
+                if (tokens.Length < 2 || !tokens[1].Contains('.'))
                 {
                     return false;
                 }
 
-                version = sp[1];
+                version = tokens[1];
                 return true;
             }
 
@@ -109,7 +109,7 @@ namespace Clients.Motion.Endpoints.Grpc
             }
 
             ParamsGetStatus request = new ParamsGetStatus();
-            var r = ExecuteCommand(() => client.GetStatus(request, deadline: GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(GetStatus));
+            var result = ExecuteCommand(() => client.GetStatus(request, deadline: GenerateDeadline(DefaultSecondsUntilCommandTimeout)), nameof(GetStatus));
 
             // A fresh Status is always assigned, even on failure. Callers get a non-null but empty
             // status when false is returned.
@@ -117,7 +117,7 @@ namespace Clients.Motion.Endpoints.Grpc
 
             // Both checks are needed. The reply must be a ResponseGetStatus, and its nested
             // Response must report success before any field is copied.
-            if (r is ResponseGetStatus response && response.Response.IsSuccess)
+            if (result is ResponseGetStatus response && response.Response.IsSuccess)
             {
                 status.IsCoffLoaded = response.IsCoffLoaded;
                 status.StopImmediateState = ClientsShared.Motion.Grpc.GrpcConverters.FromGrpc(response.StopImmediateState);
@@ -136,11 +136,11 @@ namespace Clients.Motion.Endpoints.Grpc
                     // Upper words. For example, bit 5 uses BitStatesLower and bit 40 uses
                     // BitStatesUpper. Each bit receives the whole 32-bit word and its matching
                     // direction word.
-                    bool lowerByte = (int)statusBit.Number < 32;
-                    int bitStates = lowerByte ? response.BitStatesLower : response.BitStatesUpper;
-                    int iOBitDirs = lowerByte ? response.BitDirectionsLower : response.BitDirectionsUpper;
+                    bool isLowerWord = (int)statusBit.Number < 32;
+                    int bitStates = isLowerWord ? response.BitStatesLower : response.BitStatesUpper;
+                    int bitDirections = isLowerWord ? response.BitDirectionsLower : response.BitDirectionsUpper;
 
-                    statusBit.PopulateUsing(bitStates, iOBitDirs);
+                    statusBit.PopulateUsing(bitStates, bitDirections);
                 }
 
                 return true;

@@ -189,10 +189,10 @@ public class GrpcCommandsAdapter : CommandExecutorEndpointAdapterBase, ITestCell
             this.ProtocolResponseCheck(response.Status))
         {
             // A successful reply whose conversion yields null is logged and reported as failure.
-            var temp = response.FromGrpc();
-            if (temp != null)
+            var converted = response.FromGrpc();
+            if (converted != null)
             {
-                status = temp;
+                status = converted;
                 return true;
             }
 
