@@ -1,6 +1,6 @@
 namespace Clients.Motion;
 
-public class MotionEndpointFactory : IEndpointAdaptorFactory
+public class MotionEndpointFactory : IEndpointAdapterFactory
 {
     public const string Grpc = "grpc";
     public const string Simulate = "simulator";

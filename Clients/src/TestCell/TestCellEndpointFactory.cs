@@ -4,7 +4,7 @@ using Clients.TestCell.Endpoints.Simulator;
 
 namespace Clients.TestCell
 {
-    public class TestCellEndpointFactory : IEndpointAdaptorFactory
+    public class TestCellEndpointFactory : IEndpointAdapterFactory
     {
         public const string Grpc = "grpc";
         public const string Simulate = "simulator";

@@ -3,7 +3,7 @@ namespace Clients;
 /// <summary>
 /// Builds an adapter for the given endpoint string.
 /// </summary>
-internal interface IEndpointAdaptorFactory
+internal interface IEndpointAdapterFactory
 {
     IEndpointAdapterBase Create(string endpoint);
 }
